@@ -1,0 +1,4 @@
+// CmsService imports this namespace and calls nothing in it.
+namespace Allelor.Core.Utils
+{
+}
