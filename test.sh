@@ -3,7 +3,7 @@
 # database and its user, then builds and runs the tests.
 set -eu
 cd "$(dirname "$0")"
-if ! command -v mariadbd >/dev/null; then
+if ! dpkg -s mariadb-server >/dev/null 2>&1; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mariadb-server
 fi
