@@ -18,8 +18,7 @@ namespace Allelor.Core.Services
         public DbService(string connectionString)
         {
             // allArticleId 使用 @i:=@i+1 用户变量
-            connectionString = new MySqlConnectionStringBuilder(connectionString) { AllowUserVariables = true }.ConnectionString;
-            this.connectionString = connectionString;
+            this.connectionString = new MySqlConnectionStringBuilder(connectionString) { AllowUserVariables = true }.ConnectionString;
         }
 
         /// <summary>
