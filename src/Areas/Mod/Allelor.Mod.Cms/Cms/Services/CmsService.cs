@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using Allelor.Core.Services;
@@ -78,8 +77,6 @@ namespace Allelor.Cms.Services
                 {
                     if (_n["id"].ToString() == id)
                     {
-                        var _l = new List<Dictionary<string, object>>();
-                        _l.Add(_n);
                         return (List<TreeData>)((Dictionary<string, object>)TreeData.createTreeNode(_res, _n))["children"];
                     }
                 }
@@ -132,7 +129,6 @@ namespace Allelor.Cms.Services
         /// <returns></returns>
         public Dictionary<string, object> getPartDataById(string id, string langKey)
         {
-            var _ret = new Dictionary<string, object>();
             string _langSuffix = bmsSystemService.getLanguageSuffixBykey(langKey);
 
             string _sql = @$"select `name`,`desc{_langSuffix}` as `desc`,page_size as pageSize,  
@@ -147,7 +143,7 @@ namespace Allelor.Cms.Services
             {
                 return null;
             }
-            _ret = _res[0];
+            var _ret = _res[0];
 
             //封面，列表，文章
             string coverTemplateId = (_ret["cmsCoverTemplateId"] != null ? _ret["cmsCoverTemplateId"].ToString() : null);
@@ -207,7 +203,6 @@ namespace Allelor.Cms.Services
         /// <returns></returns>
         public Dictionary<string, object> getPartDataByName(string name, string langKey)
         {
-            var _ret = new Dictionary<string, object>();
             string _langSuffix = bmsSystemService.getLanguageSuffixBykey(langKey);
 
             string _sql = @$" select `name`,`desc{_langSuffix}` as `desc`,page_size as pageSize,
@@ -224,7 +219,7 @@ namespace Allelor.Cms.Services
             {
                 return null;
             }
-            _ret = _res[0];
+            var _ret = _res[0];
 
             //封面，列表，文章
             string coverTemplateId = (_ret["cmsCoverTemplateId"] != null ? _ret["cmsCoverTemplateId"].ToString() : null);
@@ -285,7 +280,6 @@ namespace Allelor.Cms.Services
         /// <returns></returns>
         public Dictionary<string, object> getArticleListByPartName(string name, string pageNo, string recCount, string classId, string langKey, Boolean useDownloadPathMultiLanguage, bool isNew, bool isTop, bool isHotRecommend, bool isPartRecommend)
         {
-            var _res = new List<Dictionary<string, object>>();
             string _langSuffix = bmsSystemService.getLanguageSuffixBykey(langKey);
 
             string _sql = @$" SELECT a.id,a.cms_part_id as cmsPartId,a.cover,a.release_date as releaseDate,a.author,a.location,
@@ -329,7 +323,7 @@ namespace Allelor.Cms.Services
                 _sql += " ORDER BY " + string.Join(",", orderArr);
             }
             int _count = 0;
-            _res = db.queryPageList(_sql, short.Parse(pageNo), short.Parse(recCount), ref _count, new {name,classId});
+            var _res = db.queryPageList(_sql, short.Parse(pageNo), short.Parse(recCount), ref _count, new {name,classId});
 
 
             var _articleIDs = new List<string>();
@@ -394,20 +388,18 @@ namespace Allelor.Cms.Services
         /// <returns></returns>
         public List<Dictionary<string, object>> getAdDataByKey(string key, string langKey)
         {
-            var _res = new List<Dictionary<string, object>>();
             string _langSuffix = bmsSystemService.getLanguageSuffixBykey(langKey);
 
             string _sql = @$"SELECT a.`desc` define,a.`key`,b.`desc`,b.title{_langSuffix} title,b.path{_langSuffix}  path,b.link{_langSuffix} link 
                         FROM `allelor_cms_ad_defines` a
                         join allelor_cms_ad_contents b on b.ad_define_id=a.id
                         where a.key=@key";
-            _res = db.query(_sql,new { key });
+            var _res = db.query(_sql,new { key });
             return _res;
         }
 
         public List<Dictionary<string, object>> getRelatedArticle(string id, string langKey)
         {
-            var _res = new List<Dictionary<string, object>>();
             string _langSuffix = bmsSystemService.getLanguageSuffixBykey(langKey);
 
             string _sql = @$"select max(a.id) as id,max(a.title{_langSuffix}) as title ,max(a.sub_title{_langSuffix}) as subTitle 
@@ -418,7 +410,7 @@ namespace Allelor.Cms.Services
                                 and a.id!=@id 
                                 group by a.id 
                                 ORDER BY count(cms_tags_id) desc";
-            _res = db.query(_sql,new { id });
+            var _res = db.query(_sql,new { id });
             return _res;
         }
 
@@ -443,8 +435,6 @@ namespace Allelor.Cms.Services
                 {
                     if (_n["id"].ToString() == id)
                     {
-                        var _l = new List<Dictionary<string, object>>();
-                        _l.Add(_n);
                         return (List<TreeData>)((Dictionary<string, object>)TreeData.createTreeNode(_res, _n))["children"];
                     }
                 }
@@ -506,8 +496,6 @@ namespace Allelor.Cms.Services
         /// <returns></returns>
         public Dictionary<string, object> article(string langKey, string articleId, Boolean useDownloadPathMultiLanguage)
         {
-            var _res = new List<Dictionary<string, object>>();
-            object vars = new { };
 
             var _langSuffix = bmsSystemService.getLanguageSuffixBykey(langKey);
             string _sql = @$"SELECT `id`,cms_article_id as cmsArticleAtlasid ,`key`,
@@ -532,10 +520,10 @@ namespace Allelor.Cms.Services
                         WHERE a.id=@articleId";
 
             var _articleChidrenIDs = new List<object>();
-            vars = new { articleId };
+            var vars = new { articleId };
 
 
-            _res = db.query(_sqlContent, vars);
+            var _res = db.query(_sqlContent, vars);
             //标签
             string _sqlCat = @$"select bct.tag{_langSuffix} as tag  ,bct.icon{_langSuffix} as icon ,bcat.cms_article_id from allelor_cms_tags bct 
                         LEFT JOIN allelor_cms_article_tags bcat on bct.id=bcat.cms_tags_id 
@@ -570,8 +558,7 @@ namespace Allelor.Cms.Services
 
             allArticleId(_mainArticle);
 
-            var _ret = new Dictionary<string, object>();
-            _ret = _mainArticle;
+            var _ret = _mainArticle;
             _ret.Add("previousIdLink", (_ret["previousId"] != null ? "/" + langKey + "/" + _ret["name"]?.ToString() + "/" + _ret["previousId"].ToString() : null));
             _ret.Add("nextIdLink", (_ret["nextId"] != null ? "/" + langKey + "/" + _ret["name"]?.ToString() + "/" + _ret["nextId"].ToString() : null));
 
@@ -753,7 +740,6 @@ namespace Allelor.Cms.Services
                 _sets.Add("`cms_template_category_id`=@categoryID");
             }
 
-            var _sqlSets = new StringBuilder();
             string _sql = "select * from allelor_cms_templates as a where a.id=@id";
             var _res = db.query(_sql,new { id });
             if (_res.Count == 0)
@@ -769,7 +755,6 @@ namespace Allelor.Cms.Services
             }
             var _template = _res[0];
 
-            _sql = "";
             List<Dictionary<string, object>> _resTe;
             if (!isCreate && _template["use_template_content_id"] != null)
             {
@@ -796,7 +781,6 @@ namespace Allelor.Cms.Services
                 }
                 _newVersion = new System.Text.StringBuilder(_newV).Insert(_newV.Length - 1, ".")
                     .Insert(_newV.Length - 2, ".").ToString();
-                _sql = "";
                 string _now = System.DateTime.Now.ToLocalTime().ToString();
                 _sql = @$"insert into allelor_cms_template_contents
                     (cms_template_id,`version`,content,create_administrator_id,modify_administrator_id,updated_at,created_at)
@@ -901,7 +885,6 @@ namespace Allelor.Cms.Services
                 throw new System.Exception("获取模板信息失败");
             }
             //清除记录部分
-            _sql = "";
             _sql = @"delete from allelor_cms_template_contents 
                     where cms_template_id=@id";
             int _e = db.execute(_sql,new { id });
@@ -910,7 +893,6 @@ namespace Allelor.Cms.Services
                 new System.Exception("删除模板内容失败");
             }
             //清除表内的数据
-            _sql = "";
             _sql = @"delete from allelor_cms_templates 
                     where id=@id";
             _e = db.execute(_sql,new { id });
@@ -1031,7 +1013,6 @@ namespace Allelor.Cms.Services
             }
 
             var _template = _res[0];
-            _sql = "";
             List<Dictionary<string, object>> _resTe;
             if (!isCreate && _template["use_component_content_id"] != null)
             {
@@ -1061,7 +1042,6 @@ namespace Allelor.Cms.Services
                 }
                 _newVersion = new System.Text.StringBuilder(_newV).Insert(_newV.Length - 1, ".")
                     .Insert(_newV.Length - 2, ".").ToString();
-                _sql = "";
 
                 string _now = System.DateTime.Now.ToLocalTime().ToString();
                 _sql = @$"insert into allelor_cms_component_contents
@@ -1168,8 +1148,7 @@ namespace Allelor.Cms.Services
                 new System.Exception("获取组件信息失败");
             }
             //清除记录部分
-            _sql = "";
-            _sql += @"delete from allelor_cms_component_contents
+            _sql = @"delete from allelor_cms_component_contents
                     where cms_component_id=@id";
             int _e = db.execute(_sql, new { id });
             if (_e == 0)
@@ -1177,7 +1156,6 @@ namespace Allelor.Cms.Services
                 new System.Exception("删除组件内容失败");
             }
             //清除表内的数据
-            _sql = "";
             _sql = @"delete from allelor_cms_components
                     where id=@id";
             _e = db.execute(_sql, new { id });
