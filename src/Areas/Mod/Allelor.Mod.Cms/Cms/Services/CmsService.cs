@@ -77,7 +77,7 @@ namespace Allelor.Cms.Services
                 {
                     if (_n["id"].ToString() == id)
                     {
-                        return (List<TreeData>)((Dictionary<string, object>)TreeData.createTreeNode(_res, _n))["children"];
+                        return (List<TreeData>)TreeData.createTreeNode(_res, _n)["children"];
                     }
                 }
 
@@ -435,7 +435,7 @@ namespace Allelor.Cms.Services
                 {
                     if (_n["id"].ToString() == id)
                     {
-                        return (List<TreeData>)((Dictionary<string, object>)TreeData.createTreeNode(_res, _n))["children"];
+                        return (List<TreeData>)TreeData.createTreeNode(_res, _n)["children"];
                     }
                 }
 
