@@ -179,7 +179,6 @@ namespace Allelor.Cms.Services
                     {
                         _ret.Add("articleTemplate", t);
                     }
-                    else { }
                 }
             }
 
@@ -207,7 +206,6 @@ namespace Allelor.Cms.Services
 
             string _sql = @$" select `name`,`desc{_langSuffix}` as `desc`,page_size as pageSize,
                                 cms_cover_template_id as cmsCoverTemplateId,
-                                cms_cover_template_id as cmsCoverTemplateId, 
                                 cms_list_template_id as cmsListTemplateId,
                                 cms_article_template_id as cmsArticleTemplateId,
                                 seo_keywords{_langSuffix} as seoKeywords,
@@ -255,7 +253,6 @@ namespace Allelor.Cms.Services
                     {
                         _ret.Add("articleTemplate", t);
                     }
-                    else { }
                 }
             }
 
