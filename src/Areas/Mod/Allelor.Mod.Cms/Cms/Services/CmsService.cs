@@ -156,16 +156,16 @@ namespace Allelor.Cms.Services
 
             if (_templateIDs.Count > 0)
             {
-                string _sqlTemp = @$"select a.id,a.cms_template_category_id,a.use_template_content_id,a.`name`,a.`desc`
+                string _sqlTemplates = @$"select a.id,a.cms_template_category_id,a.use_template_content_id,a.`name`,a.`desc`
                                         from allelor_cms_templates a
                                         where a.id in (" + string.Join(",", _templateIDs) + ")";
 
-                var _resTemp = db.query(_sqlTemp);
-                if (_resTemp == null || _resTemp.Count == 0)
+                var _resTemplates = db.query(_sqlTemplates);
+                if (_resTemplates == null || _resTemplates.Count == 0)
                 {
                     return null;
                 }
-                foreach (var t in _resTemp)
+                foreach (var t in _resTemplates)
                 {
                     if (t["id"].ToString() == coverTemplateId)
                     {
@@ -230,16 +230,16 @@ namespace Allelor.Cms.Services
 
             if (_templateIDs.Count > 0)
             {
-                string _sqlTemp = @$"select a.id,a.cms_template_category_id,a.use_template_content_id,a.`name`,a.`desc`
+                string _sqlTemplates = @$"select a.id,a.cms_template_category_id,a.use_template_content_id,a.`name`,a.`desc`
                                         from allelor_cms_templates a
                                         where a.id in (" + string.Join(",", _templateIDs) + ")";
 
-                var _resTemp = db.query(_sqlTemp);
-                if (_resTemp == null || _resTemp.Count == 0)
+                var _resTemplates = db.query(_sqlTemplates);
+                if (_resTemplates == null || _resTemplates.Count == 0)
                 {
                     return null;
                 }
-                foreach (var t in _resTemp)
+                foreach (var t in _resTemplates)
                 {
                     if (t["id"].ToString() == coverTemplateId)
                     {
@@ -324,32 +324,32 @@ namespace Allelor.Cms.Services
 
 
             var _articleIDs = new List<string>();
-            foreach (var _id in _res)
+            foreach (var _article in _res)
             {
-                _articleIDs.Add(_id["id"].ToString());
-                _id.Add("link", "/" + langKey + "/" + name + "/" + _id["id"].ToString());
+                _articleIDs.Add(_article["id"].ToString());
+                _article.Add("link", "/" + langKey + "/" + name + "/" + _article["id"].ToString());
             }
 
             if (_articleIDs.Count > 0)
             {
-                string _sqlCat = @$"select bct.tag{_langSuffix} as tag  ,bct.icon{_langSuffix} as icon ,bcat.cms_article_id from allelor_cms_tags bct 
+                string _sqlTags = @$"select bct.tag{_langSuffix} as tag  ,bct.icon{_langSuffix} as icon ,bcat.cms_article_id from allelor_cms_tags bct 
                         LEFT JOIN allelor_cms_article_tags bcat on bct.id=bcat.cms_tags_id 
                         WHERE bcat.cms_article_id in ({string.Join(",", _articleIDs)})";
 
-                var _resCat = db.query(_sqlCat);
+                var _resTags = db.query(_sqlTags);
 
-                foreach (var id in _res)
+                foreach (var _article in _res)
                 {
-                    var _cats = new List<object>();
-                    foreach (var c in _resCat)
+                    var _tags = new List<object>();
+                    foreach (var c in _resTags)
                     {
-                        if (c.ContainsKey("cms_article_id") && c["cms_article_id"] != null && id["id"]?.ToString() == c["cms_article_id"].ToString())
+                        if (c.ContainsKey("cms_article_id") && c["cms_article_id"] != null && _article["id"]?.ToString() == c["cms_article_id"].ToString())
                         {
                             c.Remove("cms_article_id");
-                            _cats.Add(c);
+                            _tags.Add(c);
                         }
                     }
-                    id.Add("tags", _cats);
+                    _article.Add("tags", _tags);
                 }
             }
             var _ret = new Dictionary<string, object>();
@@ -516,29 +516,29 @@ namespace Allelor.Cms.Services
                         JOIN allelor_cms_parts c on a.cms_part_id=c.id
                         WHERE a.id=@articleId";
 
-            var _articleChidrenIDs = new List<object>();
+            var _articleAtlas = new List<object>();
             var vars = new { articleId };
 
 
             var _res = db.query(_sqlContent, vars);
             //标签
-            string _sqlCat = @$"select bct.tag{_langSuffix} as tag  ,bct.icon{_langSuffix} as icon ,bcat.cms_article_id from allelor_cms_tags bct 
+            string _sqlTags = @$"select bct.tag{_langSuffix} as tag  ,bct.icon{_langSuffix} as icon ,bcat.cms_article_id from allelor_cms_tags bct 
                         LEFT JOIN allelor_cms_article_tags bcat on bct.id=bcat.cms_tags_id 
                         WHERE bcat.cms_article_id=@articleId";
 
-            var _resCat = db.query(_sqlCat,vars);
-            foreach (var id in _res)
+            var _resTags = db.query(_sqlTags,vars);
+            foreach (var _article in _res)
             {
-                var _cats = new List<object>();
-                foreach (var c in _resCat)
+                var _tags = new List<object>();
+                foreach (var c in _resTags)
                 {
-                    if (c.ContainsKey("cms_article_id") && c["cms_article_id"] != null && id["id"]?.ToString() == c["cms_article_id"].ToString())
+                    if (c.ContainsKey("cms_article_id") && c["cms_article_id"] != null && _article["id"]?.ToString() == c["cms_article_id"].ToString())
                     {
                         c.Remove("cms_article_id");
-                        _cats.Add(c);
+                        _tags.Add(c);
                     }
                 }
-                id.Add("tags", _cats);
+                _article.Add("tags", _tags);
             }
 
             if (_res == null || _res.Count == 0)
@@ -549,9 +549,9 @@ namespace Allelor.Cms.Services
             _res = db.query(_sql,vars);
             foreach (var _art in _res)
             {
-                _articleChidrenIDs.Add(_art);
+                _articleAtlas.Add(_art);
             }
-            _mainArticle.Add("child", _articleChidrenIDs);
+            _mainArticle.Add("child", _articleAtlas);
 
             allArticleId(_mainArticle);
 
@@ -752,19 +752,19 @@ namespace Allelor.Cms.Services
             }
             var _template = _res[0];
 
-            List<Dictionary<string, object>> _resTe;
+            List<Dictionary<string, object>> _resContent;
             if (!isCreate && _template["use_template_content_id"] != null)
             {
                 _sql = "select * from allelor_cms_template_contents as a where a.id=@id";
-                _resTe = db.query(_sql, new { id = _template["use_template_content_id"].ToString() });
+                _resContent = db.query(_sql, new { id = _template["use_template_content_id"].ToString() });
             }
             else
             {
                 _sql = "select * from allelor_cms_template_contents as a where a.cms_template_id=@id order by id desc LIMIT 1";
-                _resTe = db.query(_sql, new { id });
+                _resContent = db.query(_sql, new { id });
             }
 
-            var _resVersion = _resTe[0]["version"].ToString();
+            var _resVersion = _resContent[0]["version"].ToString();
             var _newVersion = _resVersion;
 
             if (isCreate && !string.IsNullOrEmpty(_resVersion))
@@ -798,8 +798,8 @@ namespace Allelor.Cms.Services
             }
             else
             {
-                var _idTe = _resTe[0]["id"].ToString();
-                var _e = db.execute("update allelor_cms_template_contents set `content`=@content where `id`=@contentId", new {content, contentId=_idTe});
+                var _contentId = _resContent[0]["id"].ToString();
+                var _e = db.execute("update allelor_cms_template_contents set `content`=@content where `id`=@contentId", new {content, contentId=_contentId});
                 if (_e == 0)
                 {
                     throw new System.Exception("修改模板内容失败");
@@ -1009,23 +1009,23 @@ namespace Allelor.Cms.Services
                 }
             }
 
-            var _template = _res[0];
-            List<Dictionary<string, object>> _resTe;
-            if (!isCreate && _template["use_component_content_id"] != null)
+            var _component = _res[0];
+            List<Dictionary<string, object>> _resContent;
+            if (!isCreate && _component["use_component_content_id"] != null)
             {
                 _sql = @"select * from allelor_cms_component_contents as a
                         where a.id=@id";
-                _resTe = db.query(_sql, new { id = _template["use_component_content_id"].ToString() });
+                _resContent = db.query(_sql, new { id = _component["use_component_content_id"].ToString() });
             }
             else
             {
                 _sql = @"select * from allelor_cms_component_contents as a
                         where a.cms_component_id=@id
                         order by id desc LIMIT 1";
-                _resTe = db.query(_sql,new { id });
+                _resContent = db.query(_sql,new { id });
             }
 
-            var _resVersion = _resTe[0]["version"].ToString();
+            var _resVersion = _resContent[0]["version"].ToString();
             var _newVersion = _resVersion;
 
             if (isCreate && !string.IsNullOrEmpty(_resVersion))
@@ -1061,8 +1061,8 @@ namespace Allelor.Cms.Services
             }
             else
             {
-                var _idTe = _resTe[0]["id"].ToString();
-                var _e = db.execute("update allelor_cms_component_contents set `content`=@content where `id`=" + _idTe,new {content});
+                var _contentId = _resContent[0]["id"].ToString();
+                var _e = db.execute("update allelor_cms_component_contents set `content`=@content where `id`=" + _contentId,new {content});
                 if (_e == 0)
                 {
                     throw new System.Exception("修改组件内容失败");
