@@ -391,8 +391,7 @@ namespace Allelor.Cms.Services
                         FROM `allelor_cms_ad_defines` a
                         join allelor_cms_ad_contents b on b.ad_define_id=a.id
                         where a.key=@key";
-            var _res = db.query(_sql,new { key });
-            return _res;
+            return db.query(_sql,new { key });
         }
 
         public List<Dictionary<string, object>> getRelatedArticle(string id, string langKey)
@@ -407,8 +406,7 @@ namespace Allelor.Cms.Services
                                 and a.id!=@id 
                                 group by a.id 
                                 ORDER BY count(cms_tags_id) desc";
-            var _res = db.query(_sql,new { id });
-            return _res;
+            return db.query(_sql,new { id });
         }
 
 
@@ -555,11 +553,10 @@ namespace Allelor.Cms.Services
 
             allArticleId(_mainArticle);
 
-            var _ret = _mainArticle;
-            _ret.Add("previousIdLink", (_ret["previousId"] != null ? "/" + langKey + "/" + _ret["name"]?.ToString() + "/" + _ret["previousId"].ToString() : null));
-            _ret.Add("nextIdLink", (_ret["nextId"] != null ? "/" + langKey + "/" + _ret["name"]?.ToString() + "/" + _ret["nextId"].ToString() : null));
+            _mainArticle.Add("previousIdLink", (_mainArticle["previousId"] != null ? "/" + langKey + "/" + _mainArticle["name"]?.ToString() + "/" + _mainArticle["previousId"].ToString() : null));
+            _mainArticle.Add("nextIdLink", (_mainArticle["nextId"] != null ? "/" + langKey + "/" + _mainArticle["name"]?.ToString() + "/" + _mainArticle["nextId"].ToString() : null));
 
-            return _ret;
+            return _mainArticle;
         }
 
         /// <summary>
@@ -836,8 +833,7 @@ namespace Allelor.Cms.Services
             {
                 throw new System.Exception("获取模板信息失败");
             }
-            var _ret = _res[0];
-            return _ret;
+            return _res[0];
         }
 
         /// <summary>
@@ -1099,8 +1095,7 @@ namespace Allelor.Cms.Services
             {
                 throw new System.Exception("获取组件信息失败");
             }
-            var _ret = _res[0];
-            return _ret;
+            return _res[0];
 
         }
         /// <summary>
