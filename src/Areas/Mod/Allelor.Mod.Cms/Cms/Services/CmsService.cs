@@ -491,7 +491,6 @@ namespace Allelor.Cms.Services
         /// <returns></returns>
         public Dictionary<string, object> article(string langKey, string articleId, Boolean useDownloadPathMultiLanguage)
         {
-
             var _langSuffix = bmsSystemService.getLanguageSuffixBykey(langKey);
             string _sql = @$"SELECT `id`,cms_article_id as cmsArticleAtlasid ,`key`,
                                     title{_langSuffix} as title,
